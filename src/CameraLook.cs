@@ -16,7 +16,7 @@ public class CameraLook : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void  Update (){
 		// Applied each frame without Time.deltaTime, so the look speed depends on frame rate.
-		lookRot = -TouchJoy.LOOK.z;
+		lookRot = -MyJoystick.LOOK.z;
 		thisTransform.Rotate(lookRot, 0, 0, Space.Self);
 	
 		// eulerAngles.x is in 0 to 360. Values from 60 to 180 are held at 60, and values from 180

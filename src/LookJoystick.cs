@@ -107,7 +107,7 @@ public class LookJoystick : MonoBehaviour {
 			inset.y = guiOriginalPos.y + (gui.pixelInset.y - guiOriginalPos.y) / 1.5F;
 			gui.pixelInset = inset;
 
-			LOOK.x = (gui.pixelInset.x + guiCenter.x - joystickArea.x/2)/300;
+			LOOK.x = (gui.pixelInset.x - guiOriginalPos.x)/300;
 			LOOK.z = (gui.pixelInset.y + guiCenter.y - joystickArea.y/2)/200;
 			
 			// Exact float comparison, so the return ends only once repeated shrinking rounds to

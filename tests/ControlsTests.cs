@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Helpers;
 using static Level;
 
 /// <summary>Jobs 2 to 7: the player controls.</summary>
@@ -15,10 +16,6 @@ public class ControlsTests
         Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(50, 1, 50));
     }
 
-    /// <summary>Equal to two decimals, as the values print.</summary>
-    public static void Is(object expected, object actual) => Assert.Equal(expected.ToString(), actual.ToString());
-    static Touch At(float x, float y, TouchPhase phase = TouchPhase.Moved) => new Touch(x, y, phase);
-    static void Steps(int n) { for (int i = 0; i < n; i++) Engine.Step(0.02f); }
 
     static T Stick<T>(string name, float x = 0) where T : Component
     {
@@ -255,14 +252,9 @@ public class ControlsTests
     [Fact]
     public void PauseMenuOpensClosesLoadsTitleAndQuits()
     {
-        var cam = Make("Camera", Vector3.zero);
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        cam.AddComponent<GUILayer>();
-        Box("MenuMenu", new Vector3(0, 0, 5), Vector3.one);
-        Box("MenuBG", new Vector3(2, 0, 5), Vector3.one);
-        Box("MenuExit", new Vector3(-2, 0, 5), Vector3.one);
-        Box("Far", new Vector3(0, 2, 11), Vector3.one);
+        MainCamera();
+        Buttons("MenuMenu", "MenuBG", "MenuExit");
+        Box("Far", new Vector3(0, 0, 11), Vector3.one);
         var menu = Make("Menu", new Vector3(0, 3, 0));
         menu.AddComponent<HardwareButtons>();
         var buttons = menu.AddComponent<MenuButtons>();
@@ -282,17 +274,17 @@ public class ControlsTests
         buttons.PopMenu();
         buttons.PopMenu();
         Assert.Equal(2, menu.transform.localPosition.y, 4);
-        Level.Touch(At(566, 240, TouchPhase.Began));
-        Level.Touch(At(566, 240, TouchPhase.Stationary));
+        Tap("MenuBG");
+        Tap("MenuBG", TouchPhase.Stationary);
         Assert.False(HardwareButtons.isMenu);
         Assert.Equal(3, menu.transform.localPosition.y, 4);
 
-        Level.Touch(At(400, 240 + 0.4f / 0.5774f * 240 / 1.1f, TouchPhase.Began));
+        Tap("Far");
         Assert.False(Application.quit);
-        Level.Touch(At(234, 240, TouchPhase.Began));
+        Tap("MenuExit");
         Assert.True(Application.quit);
         HardwareButtons.isMenu = true;
-        Level.Touch(At(400, 240, TouchPhase.Began));
+        Tap("MenuMenu");
         Assert.Equal("Title", Application.loadedLevelName);
         Assert.False(HardwareButtons.isMenu);
     }

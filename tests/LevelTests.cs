@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Helpers;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -17,8 +18,6 @@ public class LevelTests
         Screen.dpi = 436;
         Engine.Step(0.02f);
     }
-
-    static Touch At(float x, float y, TouchPhase phase = TouchPhase.Moved) => new Touch(x, y, phase);
 
     [Fact]
     public void TouchJoyPlacesButtonsMovesTurnsShootsJumpsAndOpensTheMenu()

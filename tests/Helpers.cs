@@ -8,6 +8,7 @@ public static class Helpers
     public static void Is(object expected, object actual) => Assert.Equal(expected.ToString(), actual.ToString());
     public static Touch At(float x, float y, TouchPhase phase = TouchPhase.Moved) => new Touch(x, y, phase);
     public static void Steps(int n, float dt = 0.02f) { for (int i = 0; i < n; i++) Engine.Step(dt); }
+    public static int Count(string name) => System.Linq.Enumerable.Count(Object.FindObjectsOfType(typeof(Transform)), t => t.name == name);
     public static Vector2 Offset(GameObject go) => go.renderer.materials[0].GetTextureOffset("_MainTex");
 
     /// <summary>A main camera named "Camera" at the origin looking along z, with a GUILayer and an Animation.</summary>

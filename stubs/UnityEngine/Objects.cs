@@ -255,7 +255,7 @@ namespace UnityEngine
                 if (Call(m, "Start") is IEnumerator e) StartCoroutine(m, e);
             }
             foreach (var m in all) if (Live(m)) Call(m, "FixedUpdate");
-            foreach (var rb in Components().OfType<Rigidbody>()) { rb.velocity += rb.pending; rb.pending = Vector3.zero; }
+            foreach (var rb in Components().OfType<Rigidbody>()) rb.PhysicsStep(dt);
             foreach (var m in all) if (Live(m)) Call(m, "Update");
             foreach (var m in all)
                 for (int i = 0; i < m.invokes.Count; i++)

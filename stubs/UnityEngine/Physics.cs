@@ -11,8 +11,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        /// <summary>Velocity added by forces, applied at the physics step after FixedUpdate, as the engine does.</summary>
-        internal Vector3 pending;
+        /// <summary>Forces and changes so far, applied at the physics step after FixedUpdate, as the engine does.</summary>
+        internal Vector3 acceleration, change;
         public float mass = 1, drag;
         public bool freezeRotation, useGravity = true;
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
@@ -20,10 +20,16 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (mode == ForceMode.Force) pending += force / mass * Time.fixedDeltaTime;
-            else if (mode == ForceMode.Acceleration) pending += force * Time.fixedDeltaTime;
-            else if (mode == ForceMode.Impulse) pending += force / mass;
-            else pending += force;
+            if (mode == ForceMode.Force) acceleration += force / mass;
+            else if (mode == ForceMode.Acceleration) acceleration += force;
+            else if (mode == ForceMode.Impulse) change += force / mass;
+            else change += force;
+        }
+
+        internal void PhysicsStep(float dt)
+        {
+            velocity += acceleration * dt + change;
+            acceleration = change = Vector3.zero;
         }
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
         public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(force), mode);

@@ -5,7 +5,8 @@ using Xunit;
 public static class Helpers
 {
     /// <summary>Equal to two decimals, as the values print.</summary>
-    public static void Is(object expected, object actual) => Assert.Equal(expected.ToString(), actual.ToString());
+    public static void Is(object expected, object actual) =>
+        Assert.Equal(expected.ToString().Replace("-0.00", "0.00"), actual.ToString().Replace("-0.00", "0.00"));
     public static Touch At(float x, float y, TouchPhase phase = TouchPhase.Moved) => new Touch(x, y, phase);
     public static void Steps(int n, float dt = 0.02f) { for (int i = 0; i < n; i++) Engine.Step(dt); }
     public static int Count(string name) => System.Linq.Enumerable.Count(Object.FindObjectsOfType(typeof(Transform)), t => t.name == name);

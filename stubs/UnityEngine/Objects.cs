@@ -269,7 +269,7 @@ namespace UnityEngine
                 if (r.frame < frame && r.resume <= Time.time + 1e-4f && Live(r.owner))
                 {
                     routines.Remove(r);
-                    Advance(r.owner, r.routine);
+                    StartCoroutine(r.owner, r.routine);
                 }
             foreach (var m in all) if (Live(m)) Call(m, "OnGUI");
             Input.EndFrame();
@@ -314,9 +314,8 @@ namespace UnityEngine
         internal static object Call(MonoBehaviour m, MethodInfo info, object[] args) =>
             info.Invoke(m, BindingFlags.DoNotWrapExceptions, null, args, null);
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) => Advance(owner, routine);
-
-        static void Advance(MonoBehaviour owner, IEnumerator routine)
+        /// <summary>Runs the routine to its next yield and schedules its resumption.</summary>
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!routine.MoveNext()) return;
             float wait = routine.Current is WaitForSeconds w ? w.seconds : 0;

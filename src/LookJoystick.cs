@@ -49,14 +49,19 @@ public class LookJoystick : MonoBehaviour {
 				touch = Input.GetTouch(i);
 				touchPos = touch.position;
 				// The last touch inside the area wins. If no touch is inside, currentFinger keeps
-				// its earlier value.
+				// the finger that holds the stick.
 				if((touchPos.x > screenW - joystickArea.x) && (touchPos.y < joystickArea.y))
 				{ 
 					currentFinger = i;
 					fingerInArea = true;
 				}
 			}
-			
+		}
+		if(currentFinger >= Input.touchCount || Input.GetTouch(currentFinger).phase == TouchPhase.Ended)
+			fingerInArea = false;
+		
+		if(fingerInArea)
+		{
 			touch = Input.GetTouch(currentFinger);
 			
 			touchPos = touch.position;
@@ -77,8 +82,6 @@ public class LookJoystick : MonoBehaviour {
 				fingerDown = true;
 			}	
 			
-			if(fingerInArea)
-			{
 				Rect inset = gui.pixelInset;
 				inset.x = Mathf.Clamp(touchPos.x, screenW - joystickArea.x, screenW) - guiCenter.x - touchOffset.x;
 				gui.pixelInset = inset;
@@ -90,13 +93,10 @@ public class LookJoystick : MonoBehaviour {
 				// and 40 pixels up gives LOOK.z 0.2.
 				LOOK.x = (gui.pixelInset.x - guiOriginalPos.x)/300;
 				LOOK.z = (gui.pixelInset.y - guiOriginalPos.y)/200;
-			}
 			
 		}
 		
 		else
-		{
-		if(fingerInArea)
 		{
 			fingerDown = false;
 			Rect inset = gui.pixelInset;
@@ -109,14 +109,6 @@ public class LookJoystick : MonoBehaviour {
 
 			LOOK.x = (gui.pixelInset.x - guiOriginalPos.x)/300;
 			LOOK.z = (gui.pixelInset.y + guiCenter.y - joystickArea.y/2)/200;
-			
-			// Exact float comparison, so the return ends only once repeated shrinking rounds to
-			// the rest position.
-			if((gui.pixelInset.x == guiOriginalPos.x) && (gui.pixelInset.y == guiOriginalPos.y))
-			{
-				fingerInArea = false;
-			}
-		}
 		}
 	}
 }

@@ -50,7 +50,12 @@ public class MoveJoystick : MonoBehaviour
 					fingerInArea = true;
 				}
 			}
+		}
+		if (currentFinger >= Input.touchCount || Input.GetTouch(currentFinger).phase == TouchPhase.Ended)
+			fingerInArea = false;
 		
+		if (fingerInArea)
+		{//if the stick's finger is down
 			Touch touch2 = Input.GetTouch(currentFinger);
 			touchPos = touch2.position;
 			
@@ -69,8 +74,6 @@ public class MoveJoystick : MonoBehaviour
                 fingerDown = true;
             }
 			
-		if (fingerInArea)
-        {//if finger is in area
             Rect inset = gui.pixelInset;
             inset.x = Mathf.Clamp(touchPos.x , (float)0, joystickArea.x)- guiCenter.x - touchOffset.x;
             inset.y = Mathf.Clamp(touchPos.y, (float)0, joystickArea.y) - guiCenter.y - touchOffset.y;
@@ -78,12 +81,9 @@ public class MoveJoystick : MonoBehaviour
 			// A knob moved 60 pixels right gives MOVEMENT.x = 60/300 = 0.2.
 			MOVEMENT.x = (gui.pixelInset.x - guiOriginalPos.x )/300;
 			MOVEMENT.z = (gui.pixelInset.y - guiOriginalPos.y )/200;
-        }
 		}
 			
-		else//if no finger is on screen
-		{
-			if (fingerInArea)
+		else//if the stick's finger is up
             {
                 fingerDown = false;
                 Rect inset = gui.pixelInset;
@@ -94,12 +94,7 @@ public class MoveJoystick : MonoBehaviour
                 gui.pixelInset = inset;
                MOVEMENT.x = (gui.pixelInset.x + guiCenter.x -joystickArea.x/2)/300;
                MOVEMENT.z = (gui.pixelInset.y + guiCenter.y -joystickArea.y/2)/200;
-                if (gui.pixelInset.x == guiOriginalPos.x)
-                    if (gui.pixelInset.y == guiOriginalPos.y)
-                        fingerInArea = false;
             }
-			
-		}
 		
 		
 	}

@@ -93,6 +93,28 @@ public class ControlsTests
     }
 
     [Fact]
+    public void EachThumbKeepsItsOwnStickWhateverOrderTheyLandAndLift()
+    {
+        Stick<MoveJoystick>("Move");
+        Stick<LookJoystick>("Look");
+        Level.Touch(At(100, 100, TouchPhase.Began));
+        Level.Touch(At(100, 100), At(700, 100, TouchPhase.Began));
+        Is(Vector3.zero, LookJoystick.LOOK);
+        Level.Touch(At(100, 100), At(760, 140));
+        Level.Touch(At(130, 100), At(760, 140, TouchPhase.Ended));
+        Level.Touch(At(160, 140));
+        Is(new Vector3(0.2f, 0, 0.2f), MoveJoystick.MOVEMENT);
+        Is(new Vector3(0.2f / 2.25f, 0, 0.2f / 2.25f), LookJoystick.LOOK);
+        Steps(100);
+        Is(Vector3.zero, LookJoystick.LOOK);
+        Level.Touch(At(160, 140, TouchPhase.Ended), At(700, 100, TouchPhase.Began));
+        Level.Touch(At(700, 100));
+        Steps(100);
+        Is(Vector3.zero, MoveJoystick.MOVEMENT);
+        Is(Vector3.zero, LookJoystick.LOOK);
+    }
+
+    [Fact]
     public void JoysticksDrivePlayerAndCameraAndTheButtonJumps()
     {
         Application.platform = RuntimePlatform.IPhonePlayer;

@@ -28,6 +28,8 @@ public class TrophyStatus : UnityEngine.MonoBehaviour {
         inset = this.gui.pixelInset;
         inset.y = posHeight;
         this.gui.pixelInset = inset;
+        // The flag is static, so it is reset here for each new level load.
+        TRPICKED = 0;
     }
     public virtual void Update() {
         if (TRPICKED == 1) {

@@ -131,6 +131,14 @@ public class MenusTests
         Assert.Same(status.T01, hud.texture);
         level.exit.SendMessage("OnTriggerEnter", level.playerCollider);
         Assert.Equal(2, PlayerPrefs.GetInt("level01"));
+
+        Engine.Reset();
+        level = Build();
+        level.exit.GetComponent<LevelLoader>().currentLevel = "03";
+        Gui("TrophyHUD").gameObject.AddComponent<TrophyStatus>();
+        Steps(1);
+        level.exit.SendMessage("OnTriggerEnter", level.playerCollider);
+        Assert.Equal(1, PlayerPrefs.GetInt("level03"));
     }
 
     [Fact]

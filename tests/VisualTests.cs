@@ -72,6 +72,10 @@ public class VisualTests
         ball.transform.position = new Vector3(4, 5, -1);
         Steps(1);
         Is(new Vector3(4, 0.005f, -1), shadow.transform.position);
+        Box("Platform", new Vector3(4, 1, -1), new Vector3(2, 2, 2));
+        ball.transform.position = new Vector3(4, 3, -1);
+        Steps(1);
+        Is(new Vector3(4, 2.005f, -1), shadow.transform.position);
     }
 
     [Fact]

@@ -88,6 +88,7 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
         {
+            if (forward.sqrMagnitude < 1e-10f) return identity;
             Vector3 f = forward.normalized, r = Vector3.Cross(up, f).normalized;
             if (r.sqrMagnitude < 1e-10f) r = Vector3.Cross(Vector3.forward, f).normalized;
             Vector3 u = Vector3.Cross(f, r);

@@ -175,10 +175,10 @@ void Update(){
 				       		  			print("tmb");
 								 	  	PlayerPrefs.SetInt ("controlType", 0);
 								 	  	// Resetting screen01 also resets the help view to page 1's
-								 	  	// image, but helpScreenPage keeps its old value, so the
-								 	  	// next arrow tap pages from there.
+								 	  	// image, and the page counter with it.
 								 	  	screen01 = new Vector2(0,0);
 								 	  	helpScreen.renderer.materials[0].SetTextureOffset("_MainTex", (screen01));
+								 	  	helpScreenPage = 1;
 								 	
 						 	  }
 				       }
@@ -192,6 +192,7 @@ void Update(){
 								 	  	// help texture.
 								 	  	screen01 = new Vector2(0.5f,0);
 								 	  	helpScreen.renderer.materials[0].SetTextureOffset("_MainTex", (screen01));
+								 	  	helpScreenPage = 1;
 						 	  }
 				       }
 				   

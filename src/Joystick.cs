@@ -146,7 +146,7 @@ public class Joystick : MonoBehaviour
 		{
 			touch = UnityEngine.Input.GetTouch(this.touchIndex);
 			if (touch.phase == TouchPhase.Began)
-				displacement = touch.position - startingScreenCenter;
+				displacement = Vector2.ClampMagnitude(touch.position - startingScreenCenter, this.radius);
 			
 			if (touch.phase == TouchPhase.Moved)
 			{

@@ -14,7 +14,7 @@ public class JoystickPad : MonoBehaviour
     private Vector2 startingPosition;
     private Vector2 startingScreenCenter;
     private int touchIndex = -1;
-    private Joystick[] otherJoysticks;
+    private JoystickPad[] otherJoysticks;
 
     public virtual void Awake()
     {
@@ -110,7 +110,7 @@ public class JoystickPad : MonoBehaviour
         // startingScreenCenter is the resting center that touch offsets are measured from.
         startingPosition = new Vector2(gui.pixelInset.x, gui.pixelInset.y);
         startingScreenCenter = new Vector2(gui.pixelInset.x + gui.pixelInset.width * 0.5f, gui.pixelInset.y + gui.pixelInset.height * 0.5f);
-        otherJoysticks = (Joystick[])FindObjectsOfType(typeof(Joystick));
+        otherJoysticks = (JoystickPad[])FindObjectsOfType(typeof(JoystickPad));
     }
 
     public virtual void Update()
@@ -139,8 +139,8 @@ public class JoystickPad : MonoBehaviour
         {
             touch = Input.GetTouch(touchIndex);
             // On the Began frame only, the pad is shifted once by the touch's offset from its
-            // resting center. A stationary finger leaves the pad where it is.
-            if(touch.phase == TouchPhase.Began) vector21 = touch.position - startingScreenCenter;
+            // resting center, cut to radius. A stationary finger leaves the pad where it is.
+            if(touch.phase == TouchPhase.Began) vector21 = Vector2.ClampMagnitude(touch.position - startingScreenCenter, radius);
             if(touch.phase == TouchPhase.Moved)
             {
                 var vector24 = touch.position - startingScreenCenter;

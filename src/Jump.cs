@@ -33,13 +33,12 @@ public class Jump : MonoBehaviour {
 		int finger_count = Input.touchCount;
 		if(Input.touchCount > 0) {
 			
-			// Only the last touch is kept, so with several fingers the highest-index touch
-			// decides.
+			// The loop stops at the first touch in the zone; without one, the last touch is kept.
 			for (int i = 0; i < Input.touchCount; i++)
 			{
 				touch = Input.GetTouch(i);
 				touchPos = touch.position;
-				
+				if(touchPos.y > guiY - 30 && touchPos.x > screenHW) break;
 			}
 			// Right half of the screen and no lower than 30 pixels under guiY.
 			if(touchPos.y > guiY - 30 && touchPos.x > screenHW)

@@ -57,7 +57,7 @@ public class LookJoystick : MonoBehaviour {
 				}
 			}
 		}
-		if(currentFinger >= Input.touchCount || Input.GetTouch(currentFinger).phase == TouchPhase.Ended)
+		if(currentFinger >= Input.touchCount || Input.GetTouch(currentFinger).phase == TouchPhase.Ended || Input.GetTouch(currentFinger).phase == TouchPhase.Canceled)
 			fingerInArea = false;
 		
 		if(fingerInArea)

@@ -11,6 +11,7 @@ public class PhysicsFPSWalker : MonoBehaviour
 	bool grounded;
 	
 	int jumpLimit;
+	bool jumpPressed;
 	
 	public PhysicsFPSWalker()
 	{
@@ -44,13 +45,22 @@ public class PhysicsFPSWalker : MonoBehaviour
 		}
 	}
 	
+	public virtual void Update()
+	{
+		// A button-down holds for one rendered frame, which may have no physics step; the press
+		// is kept until the next one.
+		if (UnityEngine.Input.GetButtonDown("Jump"))
+			this.jumpPressed = true;
+	}
+	
 	public virtual void FixedUpdate()
 	{
 		{
 			if (Application.platform == RuntimePlatform.WindowsEditor)
 			{
 				this.transform.Rotate(0, UnityEngine.Input.GetAxis("Mouse X") * 5, 0);
-				bool jump = UnityEngine.Input.GetButtonDown("Jump");
+				bool jump = this.jumpPressed;
+				this.jumpPressed = false;
 				float x = UnityEngine.Input.GetAxis("Horizontal");
 				float z = UnityEngine.Input.GetAxis("Vertical");
 				x *= this.force;

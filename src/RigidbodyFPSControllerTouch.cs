@@ -47,8 +47,8 @@ public class RigidbodyFPSControllerTouch : MonoBehaviour
 		// We apply gravity manually for more tuning control
 		rigidbody.AddForce(new Vector3 (0, -gravity * rigidbody.mass, 0));
 		
-		// Cleared every step; OnCollisionStay sets it again only while a 0.5-unit downward ray
-		// hits.
+		// Cleared every step; OnCollisionStay sets it again only while a downward ray reaching
+		// 0.1 past the capsule's base hits.
 		grounded = false;
 	}
 	
@@ -56,7 +56,7 @@ public class RigidbodyFPSControllerTouch : MonoBehaviour
 	{
 		// Ground Check
 		RaycastHit hit;
-		if (Physics.Raycast(transform.position, -Vector3.up, out hit, 0.5f))
+		if (Physics.Raycast(transform.position, -Vector3.up, out hit, ((CapsuleCollider)collider).height / 2 + 0.1f))
 		{
 			grounded = true;
 		}

@@ -13,7 +13,7 @@ public class SphereSpawner : UnityEngine.MonoBehaviour {
     public virtual void SpawnSphere() {
         // sphereObject must carry a Rigidbody for the force below.
         UnityEngine.Transform spawnSphere = (UnityEngine.Transform)UnityEngine.Object.Instantiate(this.sphereObject, this.transform.position, UnityEngine.Quaternion.identity);
-        spawnSphere.rigidbody.AddForce(this.transform.right * 400 * UnityEngine.Random.Range(-1, 1));
+        spawnSphere.rigidbody.AddForce(this.transform.right * 400 * UnityEngine.Random.Range(-1f, 1f));
     }
     public virtual void Main() {
     }

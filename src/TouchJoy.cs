@@ -287,22 +287,22 @@ public class TouchJoy : MonoBehaviour
 			// check for shoot buttons
 			if(test.HitTest(t.position) != null)
 			{
-				// Buttons fire only on Began. The break ends the whole touch loop, so later
-				// fingers miss this frame's updates, including their Ended phase.
+				// Buttons fire only on Began. The continue skips the stick code for this finger
+				// alone, so later fingers still get this frame's updates.
 				if(test.HitTest(t.position).name == "ButtonShoot" && t.phase == TouchPhase.Began)
 				{
 					touchShoot.Shoot();
-					break;
+					continue;
 				}
 				else if(test.HitTest(t.position).name == "ButtonJump" && t.phase == TouchPhase.Began)
 				{
 					Jump();
-					break;
+					continue;
 				}
 				else if(test.HitTest(t.position).name == "ButtonMenu" && t.phase == TouchPhase.Began)
 				{
 					menuButtons.PopMenu();
-					break;
+					continue;
 				}
 			}
 			
@@ -521,6 +521,8 @@ public class TouchJoy : MonoBehaviour
 			// stop looking
 			JoyRightOffset.x = 0;
 			JoyRightOffset.y = 0;
+			touchOffset.x = 0;
+			touchOffset.y = 0;
 			LOOK.z = 0;
 		
 		}

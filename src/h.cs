@@ -36,11 +36,12 @@ public class h : MonoBehaviour {
 		{	//if screen is being touched
 			if(Input.touchCount>0)
 			{
-				// Only the last touch survives the loop, so the button test below uses the
-				// highest-index touch.
+				// The loop stops at the first touch in the shoot area; without one, the last touch
+				// is kept.
 				for (int i = 0; i < Input.touchCount; i++)
 				{	touch = Input.GetTouch(i);
 					touchPos = touch.position;
+					if(touchPos.y > (guiY - 30) && touchPos.x < screenHW) break;
 				}
 			//if finger is in shoot button area 
 			if(touchPos.y > (guiY - 30) && touchPos.x < screenHW) 

@@ -37,7 +37,7 @@ public class ControlsTests
     [Fact]
     public void MyJoystickSchemeMovesTurnsPitchesAndJumps()
     {
-        var player = Make("Player", new Vector3(0, 0.4f, 0));
+        var player = Make("Player", new Vector3(0, 1, 0));
         player.AddComponent<RigidbodyFPSControllerTouch>();
         player.AddComponent<PlayerLook>();
         var cam = Make("Camera", new Vector3(0, 0.5f, 0), player);
@@ -112,6 +112,29 @@ public class ControlsTests
         Steps(100);
         Is(Vector3.zero, MoveJoystick.MOVEMENT);
         Is(Vector3.zero, LookJoystick.LOOK);
+
+        Level.Touch(At(100, 100, TouchPhase.Began), At(700, 100, TouchPhase.Began));
+        Level.Touch(At(160, 140, TouchPhase.Canceled), At(760, 140, TouchPhase.Canceled));
+        Level.Touch(At(400, 300), At(450, 300));
+        Steps(100);
+        Is(Vector3.zero, MoveJoystick.MOVEMENT);
+        Is(Vector3.zero, LookJoystick.LOOK);
+    }
+
+    [Fact]
+    public void JumpAndShootZonesSeeTheirFingerWhateverItsIndex()
+    {
+        Stick<Jump>("Jump").guiY = 300;
+        var h = Stick<h>("H");
+        h.guiY = 200; h.bulletPrefab = Prefab().transform;
+        Make("Gun", Vector3.zero);
+        Steps(1);
+        Level.Touch(At(700, 400, TouchPhase.Began), At(100, 100, TouchPhase.Began));
+        Assert.Equal("Jump", Jump.JUMP);
+        Assert.Equal(0, Bullets());
+        Level.Touch(At(100, 300, TouchPhase.Began), At(700, 100, TouchPhase.Began));
+        Assert.Equal("Stay", Jump.JUMP);
+        Assert.Equal(1, Bullets());
     }
 
     [Fact]
@@ -162,6 +185,19 @@ public class ControlsTests
         Assert.Equal(vy + 500 * 0.02f, player.rigidbody.velocity.y, 3);
         Level.Touch(At(736, 232, TouchPhase.Ended));
         Assert.Same(button.buttonUpTexture, button.GetComponent<GUITexture>().texture);
+    }
+
+    [Fact]
+    public void APadLetsGoOfATouchThatAnotherPadTakes()
+    {
+        var left = Stick<JoystickPad>("Left");
+        var right = Stick<JoystickPad>("Right", 300);
+        left.radius = right.radius = 100;
+        Steps(1);
+        Level.Touch(At(736, 64, TouchPhase.Began));
+        Level.Touch(At(64, 64, TouchPhase.Began), At(766, 64));
+        Is(Vector3.zero, left.GetAxis());
+        Is(new Vector3(0.3f, 0, 0), right.GetAxis());
     }
 
     [Fact]

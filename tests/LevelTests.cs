@@ -55,6 +55,29 @@ public class LevelTests
     }
 
     [Fact]
+    public void TouchJoyKeepsAStickFingerPastAButtonAndStopsTurningWhenTheFingerIsLost()
+    {
+        var joy = level.touchJoy;
+        Level.Touch(At(200, 100, TouchPhase.Began));
+        Level.Touch(At(200, 180));
+        Level.Touch(At(100, 450, TouchPhase.Began), At(200, 190));
+        Level.Touch(At(100, 450, TouchPhase.Stationary), At(200, 200));
+        Assert.NotNull(GameObject.Find("Blt1"));
+        Assert.Equal(-28 + 100, joy.JoyLeft.pixelInset.y);
+        Level.Touch();
+
+        Level.Touch(At(600, 100, TouchPhase.Began));
+        Level.Touch(At(610, 140));
+        Level.Touch(At(380, 140));
+        Level.Touch(At(380, 140, TouchPhase.Ended));
+        Level.Touch();
+        Steps(50);
+        float yaw = level.player.transform.eulerAngles.y;
+        Steps(50);
+        Assert.Equal(yaw, level.player.transform.eulerAngles.y, 3);
+    }
+
+    [Fact]
     public void TouchJoyIgnoresTouchesWhileTheMenuIsOpen()
     {
         HardwareButtons.isMenu = true;

@@ -127,7 +127,7 @@ public class WorldTests
         var first = GameObject.Find("Sphere");
         Is(new Vector3(1, 2, 3), first.transform.position);
         Steps(1, 0.5f);
-        Assert.Contains(first.rigidbody.velocity.x, new[] { 0f, -400 * 0.5f });
+        Assert.InRange(first.rigidbody.velocity.x, -400 * 0.5f, 400 * 0.5f);
         Assert.Equal(0, first.rigidbody.velocity.y);
         Steps(2, 0.5f);
         Assert.Equal(1, Count("Sphere"));

@@ -19,9 +19,8 @@ public class JoystickPad : MonoBehaviour
     public virtual void Awake()
     {
         gui = (GUITexture)GetComponent("GUITexture");
-        object obj = null;
         // The list includes this object's own GUITexture as well as its children's.
-        obj = GetComponentsInChildren(typeof(GUITexture));
+        IEnumerable components = GetComponentsInChildren(typeof(GUITexture));
 
         {
             IEnumerator enumerator;
@@ -32,36 +31,32 @@ public class JoystickPad : MonoBehaviour
             // last texture enumerated decides where the pad rests.
             if(gui.pixelInset.x > 240)
             {
-                 enumerator = ((IEnumerable)obj).GetEnumerator();
+                enumerator = components.GetEnumerator();
                 while(enumerator.MoveNext())
                 {
-                    object has4xScreen2;
-                    if(!((has4xScreen2 = enumerator.Current) is GUITexture))
-                        has4xScreen2 = Boo.Lang.Runtime.RuntimeServices.Coerce(has4xScreen2, typeof(GUITexture));
+                    object current;
+                    if(!((current = enumerator.Current) is GUITexture))
+                        current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(GUITexture));
                     
-                    var guit = (GUITexture)has4xScreen2;
-                    var f = Screen.width - guit.pixelInset.width;
+                    var guit = (GUITexture)current;
                     var rect = guit.pixelInset;
-                    rect.x = f;
+                    rect.x = Screen.width - guit.pixelInset.width;
                     guit.pixelInset = rect;
                     
                     UnityRuntimeServices.Update(enumerator, guit);
-                    var f1 = 0;
-                    var rect2 = guit.pixelInset;
-                    rect2.y = f1;
-                    guit.pixelInset = rect2;
+                    rect = guit.pixelInset;
+                    rect.y = 0;
+                    guit.pixelInset = rect;
                     UnityRuntimeServices.Update(enumerator, guit);
                     
-                    var f2 = guit.pixelInset.x + guit.pixelInset.width / 2 - gui.pixelInset.width / 2;
-                    var rect3 = gui.pixelInset;
-                    rect3.x = f2;
-                    gui.pixelInset = rect3;
+                    rect = gui.pixelInset;
+                    rect.x = guit.pixelInset.x + guit.pixelInset.width / 2 - gui.pixelInset.width / 2;
+                    gui.pixelInset = rect;
                     
                     UnityRuntimeServices.Update(enumerator, guit);
-                    var f3 = guit.pixelInset.y + guit.pixelInset.height / 2 - gui.pixelInset.height / 2;
-                    var rect4 = gui.pixelInset;
-                    rect4.y = f3;
-                    gui.pixelInset = rect4;
+                    rect = gui.pixelInset;
+                    rect.y = guit.pixelInset.y + guit.pixelInset.height / 2 - gui.pixelInset.height / 2;
+                    gui.pixelInset = rect;
                     
                     UnityRuntimeServices.Update(enumerator, guit);
                     // TXT holds the pad's half width as text.
@@ -70,36 +65,32 @@ public class JoystickPad : MonoBehaviour
             }
             else
             {
-                enumerator = ((IEnumerable)obj).GetEnumerator();
+                enumerator = components.GetEnumerator();
                 while(enumerator.MoveNext())
                 {
-                    object has2xScreen2;
-                    if(!((has2xScreen2 = enumerator.Current) is GUITexture))
-                        has2xScreen2 = Boo.Lang.Runtime.RuntimeServices.Coerce(has2xScreen2, typeof(GUITexture));
+                    object current;
+                    if(!((current = enumerator.Current) is GUITexture))
+                        current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(GUITexture));
                     
-                    var guit = (GUITexture)has2xScreen2;
-                    var f4 = 0;
-                    var rect5 = guit.pixelInset;
-                    rect5.x = f4;
-                    guit.pixelInset = rect5;
+                    var guit = (GUITexture)current;
+                    var rect = guit.pixelInset;
+                    rect.x = 0;
+                    guit.pixelInset = rect;
                     UnityRuntimeServices.Update(enumerator, guit);
                     
-                    var f5 = 0;
-                    var rect6 = guit.pixelInset;
-                    rect6.y = f5;
-                    guit.pixelInset = rect6;
+                    rect = guit.pixelInset;
+                    rect.y = 0;
+                    guit.pixelInset = rect;
                     UnityRuntimeServices.Update(enumerator, guit);
                     
-                    var f6 = guit.pixelInset.x + guit.pixelInset.width / 2 - gui.pixelInset.width / 2;
-                    var rect7 = gui.pixelInset;
-                    rect7.x = f6;
-                    gui.pixelInset = rect7;
+                    rect = gui.pixelInset;
+                    rect.x = guit.pixelInset.x + guit.pixelInset.width / 2 - gui.pixelInset.width / 2;
+                    gui.pixelInset = rect;
                     
                     UnityRuntimeServices.Update(enumerator, guit);
-                    var f7 = guit.pixelInset.y + guit.pixelInset.height / 2 - gui.pixelInset.height / 2;
-                    var rect8 = gui.pixelInset;
-                    rect8.y = f7;
-                    gui.pixelInset = rect8;
+                    rect = gui.pixelInset;
+                    rect.y = guit.pixelInset.y + guit.pixelInset.height / 2 - gui.pixelInset.height / 2;
+                    gui.pixelInset = rect;
                     
                     UnityRuntimeServices.Update(enumerator, guit);
                 }
@@ -133,73 +124,66 @@ public class JoystickPad : MonoBehaviour
             }
         }
         
-        var vector21 = new Vector2();
+        var displacement = new Vector2();
+        Rect rect;
         
         if((touchIndex != -1) && (touchIndex < Input.touchCount))
         {
             touch = Input.GetTouch(touchIndex);
             // On the Began frame only, the pad is shifted once by the touch's offset from its
             // resting center, cut to radius. A stationary finger leaves the pad where it is.
-            if(touch.phase == TouchPhase.Began) vector21 = Vector2.ClampMagnitude(touch.position - startingScreenCenter, radius);
+            if(touch.phase == TouchPhase.Began) displacement = Vector2.ClampMagnitude(touch.position - startingScreenCenter, radius);
             if(touch.phase == TouchPhase.Moved)
             {
-                var vector24 = touch.position - startingScreenCenter;
+                var moved = touch.position - startingScreenCenter;
                 // An offset longer than radius is cut to radius along the same angle. For example,
                 // radius 50 and offset (60, 80), length 100, become (30, 40).
-                if(vector24.magnitude > radius)
+                if(moved.magnitude > radius)
                 {
-                    var f = Mathf.Atan2(vector24.y, vector24.x);
-                    vector24.x = Mathf.Cos(f) * radius;
-                    vector24.y = Mathf.Sin(f) * radius;
+                    var angle = Mathf.Atan2(moved.y, moved.x);
+                    moved.x = Mathf.Cos(angle) * radius;
+                    moved.y = Mathf.Sin(angle) * radius;
                 }
                 
-                var f1 = vector24.x + startingPosition.x;
-                var rect3 = gui.pixelInset;
-                rect3.x = f1;
-                gui.pixelInset = rect3;
+                rect = gui.pixelInset;
+                rect.x = moved.x + startingPosition.x;
+                gui.pixelInset = rect;
                 
-                var f2 = vector24.y + startingPosition.y;
-                var rect4 = gui.pixelInset;
-                rect4.y = f2;
-                gui.pixelInset = rect4;
+                rect = gui.pixelInset;
+                rect.y = moved.y + startingPosition.y;
+                gui.pixelInset = rect;
             }
             else if((touch.phase == TouchPhase.Ended) || (touch.phase == TouchPhase.Canceled))
             {
                 // Releasing the finger snaps the pad back to rest, and GetAxis then returns zero.
                 touchIndex = -1;
-                var f3 = startingPosition.x;
-                var rect5 = gui.pixelInset;
-                rect5.x = f3;
-                gui.pixelInset = rect5;
+                rect = gui.pixelInset;
+                rect.x = startingPosition.x;
+                gui.pixelInset = rect;
                 
-                var f4 = startingPosition.y;
-                var rect6 = gui.pixelInset;
-                rect6.y = f4;
-                gui.pixelInset = rect6;
+                rect = gui.pixelInset;
+                rect.y = startingPosition.y;
+                gui.pixelInset = rect;
             }
         }
         else
         {
             touchIndex = -1;
-            var f5 = startingPosition.x;
-            var rect7 = gui.pixelInset;
-            rect7.x = f5;
-            gui.pixelInset = rect7;
+            rect = gui.pixelInset;
+            rect.x = startingPosition.x;
+            gui.pixelInset = rect;
             
-            var f6 = startingPosition.y;
-            var rect8 = gui.pixelInset;
-            rect8.y = f6;
-            gui.pixelInset = rect8;
+            rect = gui.pixelInset;
+            rect.y = startingPosition.y;
+            gui.pixelInset = rect;
         }
-        var f7 = gui.pixelInset.x + vector21.x;
-        var rect9 = gui.pixelInset;
-        rect9.x = f7;
-        gui.pixelInset = rect9;
+        rect = gui.pixelInset;
+        rect.x = gui.pixelInset.x + displacement.x;
+        gui.pixelInset = rect;
         
-        var f8 = gui.pixelInset.y + vector21.y;
-        var rect10 = gui.pixelInset;
-        rect10.y = f8;
-        gui.pixelInset = rect10;
+        rect = gui.pixelInset;
+        rect.y = gui.pixelInset.y + displacement.y;
+        gui.pixelInset = rect;
     }
 
     /// <summary>
@@ -209,8 +193,8 @@ public class JoystickPad : MonoBehaviour
     /// </summary>
     public virtual Vector3 GetAxis()
     {
-        var vector3 = new Vector3(gui.pixelInset.x, gui.pixelInset.y, 0) - (Vector3)startingPosition;
-        return vector3.magnitude >= deadZoneRadius ? vector3 / radius : Vector3.zero;
+        var offset = new Vector3(gui.pixelInset.x, gui.pixelInset.y, 0) - (Vector3)startingPosition;
+        return offset.magnitude >= deadZoneRadius ? offset / radius : Vector3.zero;
     }
 
     public virtual bool ContainsPosition(Vector2 touchPosition) => gui.HitTest(touchPosition);
@@ -224,15 +208,13 @@ public class JoystickPad : MonoBehaviour
         {
             touchIndex = -1;
             
-            var f = startingPosition.x;
             var rect = gui.pixelInset;
-            rect.x = f;
+            rect.x = startingPosition.x;
             gui.pixelInset = rect;
             
-            var f1 = startingPosition.y;
-            var rect2 = gui.pixelInset;
-            rect2.y = f1;
-            gui.pixelInset = rect2;
+            rect = gui.pixelInset;
+            rect.y = startingPosition.y;
+            gui.pixelInset = rect;
         }
     }
 }

@@ -20,8 +20,7 @@ public class Joystick : MonoBehaviour
 	{
 		this.gui = (GUITexture)this.GetComponent("GUITexture");
 		
-		object components = null;
-		components = this.GetComponentsInChildren(
+		object components = this.GetComponentsInChildren(
 			typeof(GUITexture));
 		
 		// An inset x beyond 240 pixels docks the child textures on the right edge. Otherwise they
@@ -29,70 +28,64 @@ public class Joystick : MonoBehaviour
 		if(this.gui.pixelInset.x > 240.0f)
 		{
 		
-			System.Collections.IEnumerator tempEnum8 = (System.Collections.IEnumerator)
+			System.Collections.IEnumerator enumerator =
 				UnityScript.Lang.UnityRuntimeServices.GetEnumerator(components);
-			while (tempEnum8.MoveNext())
+			while (enumerator.MoveNext())
 			{
-				GUITexture dummy = 
-				(GUITexture)tempEnum8.Current;
+				GUITexture child = (GUITexture)enumerator.Current;
 				
-				Rect tempAssignmentTarget9 = dummy.pixelInset;
-				tempAssignmentTarget9.x = (float)(UnityEngine.Screen.width - 
-					dummy.pixelInset.width);
-				dummy.pixelInset = tempAssignmentTarget9;
-				UnityScript.Lang.UnityRuntimeServices.Update(tempEnum8, (object)dummy);
+				Rect inset = child.pixelInset;
+				inset.x = Screen.width - child.pixelInset.width;
+				child.pixelInset = inset;
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 				
-				Rect tempAssignmentTarget10 = dummy.pixelInset;
-				tempAssignmentTarget10.y = (float)(0 + 0);
-				dummy.pixelInset = tempAssignmentTarget10;
-				UnityScript.Lang.UnityRuntimeServices.Update(tempEnum8, (object)dummy);
+				inset = child.pixelInset;
+				inset.y = 0;
+				child.pixelInset = inset;
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 				
-				Rect tempAssignmentTarget11 = this.gui.pixelInset;
+				inset = this.gui.pixelInset;
 				// This centres this texture on the child just placed. With several children, the
 				// last one decides the final spot.
-				tempAssignmentTarget11.x = (float)(
-					dummy.pixelInset.x + dummy.pixelInset.width / 2 - this.gui.pixelInset.width / 2);
-				this.gui.pixelInset = tempAssignmentTarget11;
-				UnityScript.Lang.UnityRuntimeServices.Update(tempEnum8, (object)dummy);
+				inset.x = child.pixelInset.x + child.pixelInset.width / 2 - this.gui.pixelInset.width / 2;
+				this.gui.pixelInset = inset;
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 				
-				Rect tempAssignmentTarget12 = this.gui.pixelInset;
-				tempAssignmentTarget12.y = (float)(
-					dummy.pixelInset.y + dummy.pixelInset.height / 2 - this.gui.pixelInset.height / 2);
-				this.gui.pixelInset = tempAssignmentTarget12;
-				UnityScript.Lang.UnityRuntimeServices.Update(tempEnum8, (object)dummy);
+				inset = this.gui.pixelInset;
+				inset.y = child.pixelInset.y + child.pixelInset.height / 2 - this.gui.pixelInset.height / 2;
+				this.gui.pixelInset = inset;
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 
 				Joystick.TXT = (this.gui.pixelInset.width / 2).ToString();
 			}
 		}
 		else
 		{
-			System.Collections.IEnumerator tempEnum13 = (System.Collections.IEnumerator)
+			System.Collections.IEnumerator enumerator =
 				UnityScript.Lang.UnityRuntimeServices.GetEnumerator(components);
-			while (tempEnum13.MoveNext())
+			while (enumerator.MoveNext())
 			{
-				GUITexture dummy2 = (GUITexture)tempEnum13.Current;
+				GUITexture child = (GUITexture)enumerator.Current;
 				
-				Rect tempAssignmentTarget14 = dummy2.pixelInset;
-				tempAssignmentTarget14.x = (float)(0 + 0);
-				dummy2.pixelInset = tempAssignmentTarget14;
-				UnityScript.Lang.UnityRuntimeServices.Update(tempEnum13, (object)dummy2);
+				Rect inset = child.pixelInset;
+				inset.x = 0;
+				child.pixelInset = inset;
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 				
-				Rect tempAssignmentTarget15 = dummy2.pixelInset;
-				tempAssignmentTarget15.y = (float)(0 + 0);
-				dummy2.pixelInset = tempAssignmentTarget15;
-				UnityScript.Lang.UnityRuntimeServices.Update(tempEnum13, (object)dummy2);
+				inset = child.pixelInset;
+				inset.y = 0;
+				child.pixelInset = inset;
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 				
-				Rect tempAssignmentTarget16 = this.gui.pixelInset;
-				tempAssignmentTarget16.x = (float)(
-					dummy2.pixelInset.x + dummy2.pixelInset.width / 2 - this.gui.pixelInset.width / 2);
-				this.gui.pixelInset = tempAssignmentTarget16;
-				UnityScript.Lang.UnityRuntimeServices.Update(tempEnum13, (object)dummy2);
+				inset = this.gui.pixelInset;
+				inset.x = child.pixelInset.x + child.pixelInset.width / 2 - this.gui.pixelInset.width / 2;
+				this.gui.pixelInset = inset;
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 				
-				Rect tempAssignmentTarget17 = this.gui.pixelInset;
-				tempAssignmentTarget17.y = (float)(
-					dummy2.pixelInset.y + dummy2.pixelInset.height / 2 - this.gui.pixelInset.height / 2);
-				this.gui.pixelInset = tempAssignmentTarget17;
-				UnityScript.Lang.UnityRuntimeServices.Update(tempEnum13, (object)dummy2);
+				inset = this.gui.pixelInset;
+				inset.y = child.pixelInset.y + child.pixelInset.height / 2 - this.gui.pixelInset.height / 2;
+				this.gui.pixelInset = inset;
+				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 			}
 		}
 		
@@ -122,8 +115,7 @@ public class Joystick : MonoBehaviour
 			for (; index < UnityEngine.Input.touchCount; index++)
 			{
 				touch = UnityEngine.Input.GetTouch(index);
-				if (((GUIElement)this.gui).HitTest(
-					touch.position))
+				if (this.gui.HitTest(touch.position))
 				{
 					this.touchIndex = index;
 					
@@ -205,19 +197,19 @@ public class Joystick : MonoBehaviour
 	
 	public virtual Vector3 GetAxis()
 	{
-		Vector3 tempVect3 = new Vector3(
-			this.gui.pixelInset.x, this.gui.pixelInset.y, (float)(0)) - 
+		Vector3 offset = new Vector3(
+			this.gui.pixelInset.x, this.gui.pixelInset.y, 0) - 
 			(Vector3)this.startingPosition;
 		
 		// The dead zone is compared in pixels before scaling. Dividing by radius gives at most
 		// length 1 inside the clamp: with radius 50, an offset of (30,40) gives (0.6,0.8).
-		return tempVect3.magnitude >= this.deadZoneRadius ?
-			tempVect3 / this.radius : Vector3.zero;
+		return offset.magnitude >= this.deadZoneRadius ?
+			offset / this.radius : Vector3.zero;
 	}
 	
 	public virtual bool ContainsPosition(Vector2 touchPosition)
 	{
-		return ((GUIElement)this.gui).HitTest(touchPosition);
+		return this.gui.HitTest(touchPosition);
 	}
 	
 	public virtual void TouchTaken(int takenTouchIndex)
@@ -226,13 +218,13 @@ public class Joystick : MonoBehaviour
 		{
 			this.touchIndex = -1;
 			
-			Rect tempAssignmentTarget19 = this.gui.pixelInset;
-			tempAssignmentTarget19.x = this.startingPosition.x;
-			this.gui.pixelInset = tempAssignmentTarget19;
+			Rect inset = this.gui.pixelInset;
+			inset.x = this.startingPosition.x;
+			this.gui.pixelInset = inset;
 			
-			Rect tempAssignmentTarget20 = this.gui.pixelInset;
-			tempAssignmentTarget20.y = this.startingPosition.y;
-			this.gui.pixelInset = tempAssignmentTarget20;
+			inset = this.gui.pixelInset;
+			inset.y = this.startingPosition.y;
+			this.gui.pixelInset = inset;
 		}
 	}
 	

@@ -15,8 +15,8 @@ public class Ball : MonoBehaviour
         // Dividing by twice the distance cancels the length of the offset vector. The pull
         // therefore has the same strength at any range, with only its direction changing;
         // moveSpeed 10 gives a force of 5 per second.
-        var f = Vector3.Distance(GameObject.FindGameObjectWithTag("Player").transform.position, transform.position);
-        var vector3 = GameObject.FindGameObjectWithTag("Player").transform.position - transform.position;
-        transform.rigidbody.AddForce(vector3 * moveSpeed * Time.deltaTime / (f * 2));
+        var distance = Vector3.Distance(GameObject.FindGameObjectWithTag("Player").transform.position, transform.position);
+        var toPlayer = GameObject.FindGameObjectWithTag("Player").transform.position - transform.position;
+        transform.rigidbody.AddForce(toPlayer * moveSpeed * Time.deltaTime / (distance * 2));
     }
 }

@@ -18,24 +18,21 @@ public class Button : MonoBehaviour
         // it to the right screen edge, otherwise to the left.
         gui = (GUITexture)GetComponent("GUITexture");
         
-        var f = 200;
         var rect = gui.pixelInset;
-        rect.y = f;
+        rect.y = 200;
         gui.pixelInset = rect;
         
         if(gui.pixelInset.x > 200)
         {
-            var f1 = Screen.width - gui.pixelInset.width;
-            var rect2 = gui.pixelInset;
-            rect2.x = f1;
-            gui.pixelInset = rect2;
+            rect = gui.pixelInset;
+            rect.x = Screen.width - gui.pixelInset.width;
+            gui.pixelInset = rect;
         }
         else
         {
-            var f2 = 0;
-            var rect4 = gui.pixelInset;
-            rect4.x = f2;
-            gui.pixelInset = rect4;
+            rect = gui.pixelInset;
+            rect.x = 0;
+            gui.pixelInset = rect;
         }
         
         gui.texture = buttonUpTexture;

@@ -11,15 +11,13 @@ public class GUIlocation : MonoBehaviour
         // Rect is a struct, so each inset edit copies it, changes one field and assigns it back.
         // This puts the logo's right edge 10 px in from the screen width; for example, an 800-wide
         // screen and a 128-wide logo give x = 662.
-        var f = Screen.width - logo.pixelInset.width - 10;
         var rect = logo.pixelInset;
-        rect.x = f;
+        rect.x = Screen.width - logo.pixelInset.width - 10;
         logo.pixelInset = rect;
         
         // The logo sits 80 px below the transform's anchor.
-        var f1 = -80;
-        var rect2 = logo.pixelInset;
-        rect2.y = f1;
-        logo.pixelInset = rect2;
+        rect = logo.pixelInset;
+        rect.y = -80;
+        logo.pixelInset = rect;
     }
 }

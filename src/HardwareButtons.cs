@@ -3,9 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class HardwareButtons : MonoBehaviour {
  
-	static HardwareButtons (){
-	}
-	
     /// <summary>
     /// Static, so it is shared by every instance and kept across scene loads. It stops a held key
     /// from moving the object again each frame.

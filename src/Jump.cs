@@ -30,7 +30,6 @@ public class Jump : MonoBehaviour {
 	}
 	
 	public virtual void  Update (){	
-		int finger_count = Input.touchCount;
 		if(Input.touchCount > 0) {
 			
 			// The loop stops at the first touch in the zone; without one, the last touch is kept.

@@ -32,16 +32,14 @@ public class Lod : UnityEngine.MonoBehaviour {
         this.begin = true;
     }
     public virtual void FixedUpdate() {
-        bool LOD = true;
         // onGoingCheck stops FixedUpdate from starting a second DistanceCheck while one is still
         // waiting.
-        if (this.player && !onGoingCheck && this.begin == LOD) {
+        if (this.player && !onGoingCheck && this.begin) {
             onGoingCheck = true;
             StartCoroutine_Auto(DistanceCheck());
         }
     }
     public virtual System.Collections.IEnumerator DistanceCheck() {
-        bool LOD = true;
         // Without lod1 no switching happens, and the flag is cleared at once.
         if (this.lod1) {
             this.distance = UnityEngine.Vector3.Distance(this.player.transform.position, this.transform.position);
@@ -63,7 +61,7 @@ public class Lod : UnityEngine.MonoBehaviour {
                 this.lod1.renderer.enabled = false;
                 this.lod2.renderer.enabled = true;
             }
-            if (!(this.distance <= this.maxDistance) && cullMesh == LOD) {
+            if (!(this.distance <= this.maxDistance) && cullMesh) {
                 this.lod0.renderer.enabled = false;
                 this.lod1.renderer.enabled = false;
                 if (this.lod2) this.lod2.renderer.enabled = false;

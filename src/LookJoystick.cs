@@ -41,7 +41,6 @@ public class LookJoystick : MonoBehaviour {
 	public virtual void  FixedUpdate (){
 
 		
-		int finger_count = Input.touchCount;
 		Touch touch = new Touch();
 		if(Input.touchCount > 0) {	
 			for (int i = 0; i < Input.touchCount; i++)

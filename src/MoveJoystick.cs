@@ -75,8 +75,8 @@ public class MoveJoystick : MonoBehaviour
             }
 			
             Rect inset = gui.pixelInset;
-            inset.x = Mathf.Clamp(touchPos.x , (float)0, joystickArea.x)- guiCenter.x - touchOffset.x;
-            inset.y = Mathf.Clamp(touchPos.y, (float)0, joystickArea.y) - guiCenter.y - touchOffset.y;
+            inset.x = Mathf.Clamp(touchPos.x , 0, joystickArea.x)- guiCenter.x - touchOffset.x;
+            inset.y = Mathf.Clamp(touchPos.y, 0, joystickArea.y) - guiCenter.y - touchOffset.y;
             gui.pixelInset = inset;
 			// A knob moved 60 pixels right gives MOVEMENT.x = 60/300 = 0.2.
 			MOVEMENT.x = (gui.pixelInset.x - guiOriginalPos.x )/300;

@@ -59,14 +59,13 @@ void Update(){
 		  	Touch touch = Input.GetTouch(0);
 		  	Ray ray = Camera.main.ScreenPointToRay(touch.position);
 		  	
-		  	GameObject test1;
-	        test1 =  GameObject.Find("Camera");
+		  	GameObject cameraObject = GameObject.Find("Camera");
 		  	
 			// Exit is checked before the other buttons; the else block skips them only when Exit
 			// was hit.
 			if (Physics.Raycast(ray, out hit, 100)) {
 			    if (hit.collider.name == "BTN_Play"){
-			       test1.gameObject.animation.Play ("Camera_Play");
+			       cameraObject.gameObject.animation.Play ("Camera_Play");
 			       }
 		 	    
 		 	   
@@ -76,28 +75,28 @@ void Update(){
 		 	    else{
 		 	    
 				    if (hit.collider.name == "BTN_lvlBack"){
-			       		 test1.gameObject.animation.Play ("Camera_LevelBack");
+			       		 cameraObject.gameObject.animation.Play ("Camera_LevelBack");
 			             
 			       }
 			       
 			       
 				    if (hit.collider.name == "BTN_SettingsBack"){
-			       		 test1.gameObject.animation.Play ("Camera_Settings_Down");
+			       		 cameraObject.gameObject.animation.Play ("Camera_Settings_Down");
 			             
 			       }
 			       
 				    if (hit.collider.name == "BTN_Settings"){
-			       		 test1.gameObject.animation.Play ("Camera_Settings_Up");
+			       		 cameraObject.gameObject.animation.Play ("Camera_Settings_Up");
 			             
 			       }
 			       
 				    if (hit.collider.name == "BTN_HelpBack"){
-			       		 test1.gameObject.animation.Play ("Camera_Help_Down");
+			       		 cameraObject.gameObject.animation.Play ("Camera_Help_Down");
 			             
 			       }
 			       
 				    if (hit.collider.name == "BTN_Help"){
-			       		 test1.gameObject.animation.Play ("Camera_Help_Up");
+			       		 cameraObject.gameObject.animation.Play ("Camera_Help_Up");
 			             
 			       }
 			       

@@ -5,15 +5,13 @@ public class MenuButtons : MonoBehaviour {
 
  private int screenLeft ;
 
- private GUILayer test;
+ private GUILayer guiLayer;
  // Use this for initialization
  void  Start (){
  
-	GameObject test1;
-	test1 =  GameObject.Find("Camera");
 		 	
 	screenLeft = (int)(Screen.width * 0.25f);
-	test =  (GUILayer)Camera.main.GetComponent(typeof(GUILayer));
+	guiLayer =  (GUILayer)Camera.main.GetComponent(typeof(GUILayer));
 		 
  }
 

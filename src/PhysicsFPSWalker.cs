@@ -7,7 +7,7 @@ public class PhysicsFPSWalker : MonoBehaviour
 	public float maxSpeed;
 	public float force;
 	public float jumpSpeed;
-	int state;
+	int contactCount;
 	bool grounded;
 	
 	int jumpLimit;
@@ -28,20 +28,20 @@ public class PhysicsFPSWalker : MonoBehaviour
 	
 	public virtual void OnCollisionEnter()
 	{
-		// state counts open contacts. The body stays grounded while at least one contact is open.
-		this.state++;
-		if (this.state > 0)
+		// The body stays grounded while at least one contact is open.
+		this.contactCount++;
+		if (this.contactCount > 0)
 			this.grounded = true;
 	}
 	
 	public virtual void OnCollisionExit()
 	{
-		this.state--;
-		if (this.state < 1)
+		this.contactCount--;
+		if (this.contactCount < 1)
 		{
 			this.grounded = false;
 			// The count is kept from going negative when there are more exits than entries.
-			this.state = 0;
+			this.contactCount = 0;
 		}
 	}
 	
@@ -84,9 +84,9 @@ public class PhysicsFPSWalker : MonoBehaviour
 				
 				if ((jump) && (this.grounded == true) && (this.jumpLimit >= 10))
 				{
-					Vector3 tempAssignmentTarget2 = this.rigidbody.velocity;
-					tempAssignmentTarget2.y = this.rigidbody.velocity.y + this.jumpSpeed;
-					this.rigidbody.velocity = tempAssignmentTarget2;
+					Vector3 velocity = this.rigidbody.velocity;
+					velocity.y = this.rigidbody.velocity.y + this.jumpSpeed;
+					this.rigidbody.velocity = velocity;
 
 					this.jumpLimit = 0;
 				}

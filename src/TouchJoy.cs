@@ -128,7 +128,7 @@ public class TouchJoy : MonoBehaviour
 	// other stuff for the main player controller on file
 	private Rigidbody rb;
 	private Transform t;
-	private GUILayer test;
+	private GUILayer guiLayer;
 	private bool onGround = true;
 
 	private bool haltMove = true;
@@ -183,7 +183,7 @@ public class TouchJoy : MonoBehaviour
 		
 		rb = rigidbody;
 		// Button presses are found by hit testing the main camera's GUILayer, which must exist.
-		test = (GUILayer)Camera.main.GetComponent(typeof(GUILayer));
+		guiLayer = (GUILayer)Camera.main.GetComponent(typeof(GUILayer));
 
 		cType = PlayerPrefs.GetInt("controlType");
 		cType = 0; // temporary
@@ -285,21 +285,21 @@ public class TouchJoy : MonoBehaviour
 			Touch t = Input.GetTouch(i);
 
 			// check for shoot buttons
-			if(test.HitTest(t.position) != null)
+			if(guiLayer.HitTest(t.position) != null)
 			{
 				// Buttons fire only on Began. The continue skips the stick code for this finger
 				// alone, so later fingers still get this frame's updates.
-				if(test.HitTest(t.position).name == "ButtonShoot" && t.phase == TouchPhase.Began)
+				if(guiLayer.HitTest(t.position).name == "ButtonShoot" && t.phase == TouchPhase.Began)
 				{
 					touchShoot.Shoot();
 					continue;
 				}
-				else if(test.HitTest(t.position).name == "ButtonJump" && t.phase == TouchPhase.Began)
+				else if(guiLayer.HitTest(t.position).name == "ButtonJump" && t.phase == TouchPhase.Began)
 				{
 					Jump();
 					continue;
 				}
-				else if(test.HitTest(t.position).name == "ButtonMenu" && t.phase == TouchPhase.Began)
+				else if(guiLayer.HitTest(t.position).name == "ButtonMenu" && t.phase == TouchPhase.Began)
 				{
 					menuButtons.PopMenu();
 					continue;

@@ -3,7 +3,7 @@ using Xunit;
 using static Helpers;
 using static Level;
 
-/// <summary>Jobs 2 to 7: the player controls.</summary>
+/// <summary>The player controls.</summary>
 public class ControlsTests
 {
     public ControlsTests()

@@ -4,7 +4,7 @@ using static Helpers;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Jobs 1, 11 and 12 in the example's level.</summary>
+/// <summary>Touch controls, batteries and the level exit in the example's level.</summary>
 public class LevelTests
 {
     readonly Level level;

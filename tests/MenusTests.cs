@@ -3,7 +3,7 @@ using Xunit;
 using static Helpers;
 using static Level;
 
-/// <summary>Jobs 8, 9, 10, 13 and 14: menus, level progress and the HUD.</summary>
+/// <summary>Menus, level progress and the HUD.</summary>
 public class MenusTests
 {
     public MenusTests() => Engine.Reset();

@@ -3,7 +3,7 @@ using Xunit;
 using static Helpers;
 using static Level;
 
-/// <summary>Jobs 24 to 28: the visual helpers.</summary>
+/// <summary>The visual helpers.</summary>
 public class VisualTests
 {
     public VisualTests() => Engine.Reset();

@@ -3,7 +3,7 @@ using Xunit;
 using static Helpers;
 using static Level;
 
-/// <summary>Jobs 15 to 23: the world mechanics.</summary>
+/// <summary>The world mechanics.</summary>
 public class WorldTests
 {
     readonly GameObject player, dynamic, crate;
